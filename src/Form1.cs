@@ -153,6 +153,8 @@ namespace SoutezVProgramovani
             lblNavod.Text = "Program se ovládá pomocí kláves WASD, kroužek představuje pacmana." +
                 "\r\nCílem je se dostat do cíle.Hra jde restartovat kliknutí na tlačítko" +
                 "\r\n restart a zapnout ochranu před smrtelným pohybem pomoci checkboxu.\r\n Lze také najít nejkratší cestu a také cestu pro nejvetsi sber energii.";
+            lblEnergie.Text = "Tvoje energie: " + praveEnergie;
+            picBoxGame.Invalidate();
 
         }
 
