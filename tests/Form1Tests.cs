@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -18,9 +19,8 @@ namespace SoutezVProgramovani.Tests
     public class Form1Tests : IDisposable
     {
         const BindingFlags Privatni = BindingFlags.NonPublic | BindingFlags.Instance;
-        // The level of ../shared/JOBS.md, as shipped in src/level.json.
-        const string Ukazka = "{ \"SIRKA\": 5, \"VYSKA\": 4, \"START\": { \"X\": 1, \"Y\": 1, \"E\": 6 }, \"CIL\": { \"X\": 5, \"Y\": 4 }," +
-            " \"PLAN\": [ \"V,V,J3,V,V\", \"V,Z,Z2,B2,V\", \"V,V,V,Z,V\", \"B,V,J2,V,V\" ] }";
+        // The shipped sample level src/level.json, the one of ../shared/JOBS.md.
+        static readonly string Ukazka = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "level.json"));
 
         Form1 form = new Form1();
         List<string> zpravy = new List<string>();
