@@ -66,6 +66,7 @@ namespace SoutezVProgramovani
             if (e.KeyCode == Keys.W && Position.Y - 1 >= 0)
             {
                 int zaloha = praveEnergie;
+                char zalohaZnak = mapa[Position.X, Position.Y - 1].Znak;
                 praveEnergie--;
                 // false means MySwitch has already restarted the game, so position and labels must
                 // not be touched further.
@@ -73,46 +74,49 @@ namespace SoutezVProgramovani
                     return;
                 Position.Y -= 1;
                 // With the guard on, a move that leaves no energy is undone unless it lands on the
-                // goal, and energy returns to its value before the step.
+                // goal, and energy and the entered cell return to their values before the step.
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
                 {
-                    praveEnergie = zaloha; Position.Y += 1;
+                    praveEnergie = zaloha; mapa[Position.X, Position.Y].Znak = zalohaZnak; Position.Y += 1;
                 }
             }
             if (e.KeyCode == Keys.A && Position.X - 1 >= 0)
             {
                 int zaloha = praveEnergie;
+                char zalohaZnak = mapa[Position.X - 1, Position.Y].Znak;
                 praveEnergie--;
                 if (!MySwitch(-1, 0))
                     return;
                 Position.X -= 1;
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
                 {
-                    praveEnergie = zaloha; Position.X += 1;
+                    praveEnergie = zaloha; mapa[Position.X, Position.Y].Znak = zalohaZnak; Position.X += 1;
                 }
             }
             if (e.KeyCode == Keys.S && Position.Y + 1 < mapa.GetLength(1))
             {
                 int zaloha = praveEnergie;
+                char zalohaZnak = mapa[Position.X, Position.Y + 1].Znak;
                 praveEnergie--;
                 if (!MySwitch(0, +1))
                     return;
                 Position.Y += 1;
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
                 {
-                    praveEnergie = zaloha; Position.Y -= 1;
+                    praveEnergie = zaloha; mapa[Position.X, Position.Y].Znak = zalohaZnak; Position.Y -= 1;
                 }
             }
             if (e.KeyCode == Keys.D && Position.X + 1 < mapa.GetLength(0))
             {
                 int zaloha = praveEnergie;
+                char zalohaZnak = mapa[Position.X + 1, Position.Y].Znak;
                 praveEnergie--;
                 if (!MySwitch(+1, 0))
                     return;
                 Position.X += 1;
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
                 {
-                    praveEnergie = zaloha; Position.X -= 1;
+                    praveEnergie = zaloha; mapa[Position.X, Position.Y].Znak = zalohaZnak; Position.X -= 1;
                 }
             }
             // The goal is checked before energy, so reaching it on the last unit of energy counts
@@ -308,6 +312,7 @@ namespace SoutezVProgramovani
                     }
                 }
             }
+            myFont.Dispose();
 
             // Goal and player are drawn after the grid so that they sit on top of the cells.
             e.Graphics.DrawImage(CilBitmap, new Rectangle(Cil.X*pomer, Cil.Y * pomer, pomer, pomer));
@@ -318,7 +323,7 @@ namespace SoutezVProgramovani
                 // zero-length final segment.
                 for (int i = 0; i < answers.Count - 2; i++)
                 {
-                    e.Graphics.DrawLine(new Pen(Color.Red), new Point(answers[i].X * pomer + pomer / 2, answers[i].Y * pomer + pomer / 2), new Point(answers[i + 1].X * pomer + pomer / 2, answers[i + 1].Y * pomer + pomer / 2));
+                    e.Graphics.DrawLine(Pens.Red, new Point(answers[i].X * pomer + pomer / 2, answers[i].Y * pomer + pomer / 2), new Point(answers[i + 1].X * pomer + pomer / 2, answers[i + 1].Y * pomer + pomer / 2));
                 }
                 // Clearing the path means it appears only in this paint; the next repaint, such as
                 // after a move, no longer shows it.
@@ -472,15 +477,15 @@ namespace SoutezVProgramovani
                         continue;
                     }
 
-                // Releasing Taken before the pop lets another branch collect this food or bomb
-                // again.
+                // Releasing Taken when its only occurrence on the path is popped lets another
+                // branch collect this food or bomb again.
                 switch (mapa[tedLast.X, tedLast.Y].Znak)
                 {
                     case 'J':
-                        mapa[tedLast.X, tedLast.Y].Taken = false;
+                        if (ted.Where(r => r.X == tedLast.X && r.Y == tedLast.Y).Count() == 1) mapa[tedLast.X, tedLast.Y].Taken = false;
                         break;
                     case 'B':
-                        mapa[tedLast.X, tedLast.Y].Taken = false;
+                        if (ted.Where(r => r.X == tedLast.X && r.Y == tedLast.Y).Count() == 1) mapa[tedLast.X, tedLast.Y].Taken = false;
                         break;
 
                 }
@@ -661,10 +666,10 @@ namespace SoutezVProgramovani
                     switch (mapa[tedLast.X, tedLast.Y].Znak)
                     {
                         case 'J':
-                            mapa[tedLast.X, tedLast.Y].Taken = false;
+                            if (ted.Where(r => r.X == tedLast.X && r.Y == tedLast.Y).Count() == 1) mapa[tedLast.X, tedLast.Y].Taken = false;
                             break;
                         case 'B':
-                            mapa[tedLast.X, tedLast.Y].Taken = false;
+                            if (ted.Where(r => r.X == tedLast.X && r.Y == tedLast.Y).Count() == 1) mapa[tedLast.X, tedLast.Y].Taken = false;
                             break;
 
                     }
@@ -730,11 +735,11 @@ namespace SoutezVProgramovani
                 case 'Z':
                     // A wall's cost is paid on every entry, so arrival energy is myValue - 1 -
                     // Hodnota and must not be negative. Example: myValue 6 and a wall of 2 give
-                    // arrival 3.
+                    // arrival 3. An endless wall is never entered.
                     if ((myValue - 1 - mapa[position.X + x, position.Y + y].Hodnota >= 0))
-                        if (mapa[position.X + x, position.Y + y].Visited == -1 ||
-                            (((mapa[position.X + x, position.Y + y].Hodnota != -1) &
-                            (mapa[position.X + x, position.Y + y].NumberOfFood + 1 + mapa[position.X + x, position.Y + y].Hodnota < myValue))))
+                        if ((mapa[position.X + x, position.Y + y].Hodnota != -1) &
+                            (mapa[position.X + x, position.Y + y].Visited == -1 ||
+                            (mapa[position.X + x, position.Y + y].NumberOfFood + 1 + mapa[position.X + x, position.Y + y].Hodnota < myValue)))
                         {
                             mapa[position.X + x, position.Y + y].NumberOfFood = myValue - 1 - mapa[position.X + x, position.Y + y].Hodnota;
                             ted.Add(new Point(position.X + x, position.Y + y));
@@ -748,9 +753,9 @@ namespace SoutezVProgramovani
                     // than twice on the current path.
                     if (ted.Where(r => r.X == position.X && r.Y == position.Y).Count() > 2)
                         return false;
-                    // Food already taken on this path, or food entered from a cell that occurs
-                    // twice, gives no energy, so the cell is judged like an empty one.
-                    if ((mapa[position.X + x, position.Y + y].Taken) || ted.Where(r => r.X == position.X && r.Y == position.Y).Count() == 2)
+                    // Food already taken on this path, or already on it twice, gives no energy, so
+                    // the cell is judged like an empty one.
+                    if ((mapa[position.X + x, position.Y + y].Taken) || ted.Where(r => r.X == position.X + x && r.Y == position.Y + y).Count() == 2)
                     {
                         if (mapa[position.X + x, position.Y + y].NumberOfFood + 1 < myValue && myValue - 1 >= 0)
                         {
@@ -774,8 +779,8 @@ namespace SoutezVProgramovani
                             ted.Add(new Point(position.X + x, position.Y + y));
                             mapa[position.X + x, position.Y + y].Visited = ted.Count;
 
-                            // Taken stays set until this cell is popped, so a later step onto it
-                            // along the same path is judged as empty.
+                            // Taken stays set until this cell's last occurrence is popped, so a
+                            // later step onto it along the same path is judged as empty.
                             mapa[position.X + x, position.Y + y].Taken = true;
 
                             return true;
@@ -783,9 +788,9 @@ namespace SoutezVProgramovani
                     return false;
                 case 'B':
 
-                    // A bomb already taken on this path, or entered from a cell that occurs twice,
-                    // costs nothing more, so only the plain step is checked.
-                    if (mapa[position.X + x, position.Y + y].Taken || ted.Where(r => r.X == position.X && r.Y == position.Y).Count() == 2)
+                    // A bomb already taken on this path, or already on it twice, costs nothing
+                    // more, so only the plain step is checked. An endless bomb is never entered.
+                    if (mapa[position.X + x, position.Y + y].Taken || ted.Where(r => r.X == position.X + x && r.Y == position.Y + y).Count() == 2)
                     {
                         if (mapa[position.X + x, position.Y + y].NumberOfFood + 1 < myValue)
                         {
@@ -799,8 +804,8 @@ namespace SoutezVProgramovani
                     // On first hit, arrival energy is myValue - 1 - Hodnota and must stay
                     // non-negative.
                     if ((myValue - 1 - mapa[position.X + x, position.Y + y].Hodnota >= 0))
-                        if (mapa[position.X + x, position.Y + y].Visited == -1 ||
-                            ((mapa[position.X + x, position.Y + y].Hodnota != -1) &
+                        if ((mapa[position.X + x, position.Y + y].Hodnota != -1) &
+                            (mapa[position.X + x, position.Y + y].Visited == -1 ||
                             (mapa[position.X + x, position.Y + y].NumberOfFood + 1 + mapa[position.X + x, position.Y + y].Hodnota < myValue))
                             )
                         {

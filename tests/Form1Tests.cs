@@ -125,11 +125,12 @@ namespace SoutezVProgramovani.Tests
         [Fact]
         public void Job3_GuardUndoesAFatalMoveButNotOneOntoTheGoal()
         {
-            Nacti(Uroven(3, 1, 2, 1, 1, 3, 1, "V,V,V"));
+            Nacti(Uroven(3, 1, 2, 1, 1, 3, 1, "B1,V,V"));
             Pole<CheckBox>("chOchrana").Checked = true;
             Stiskni(Keys.A);
             Assert.Equal(new Point(1, 0), Pozice);
             Assert.Equal(1, Energie);
+            Assert.Equal('B', Bunka(0, 0).Znak);
             Assert.Empty(zpravy);
             Stiskni(Keys.D);
             Assert.Equal(new[] { "Vyhra" }, zpravy);
@@ -170,6 +171,10 @@ namespace SoutezVProgramovani.Tests
             Klikni("butSolve");
             Assert.Equal("Sberac: 2", Text("lblReseni"));
             Assert.Equal(new Point(4, 3), Pole<List<Point>>("answers").Last());
+            // Past the goal to J5 and back: J2 at the goal counts once, 2 - 1 + 2 - 1 + 5 - 1 = 6.
+            Nacti(Uroven(3, 1, 1, 1, 2, 2, 1, "V,J2,J5"));
+            Klikni("butSolve");
+            Assert.Equal("Sberac: 6", Text("lblReseni"));
         }
 
         [Fact]
@@ -254,7 +259,7 @@ namespace SoutezVProgramovani.Tests
         }
 
         [Fact]
-        public void Solvers_ReportNoSolutionBehindAnEndlessWall()
+        public void Solvers_ReportNoSolutionBehindAnEndlessWallOrBomb()
         {
             Nacti(Uroven(3, 1, 1, 1, 9, 3, 1, "V,Z,V"));
             Pole<RadioButton>("radioNej").Checked = true;
@@ -264,6 +269,13 @@ namespace SoutezVProgramovani.Tests
             Klikni("butSolve");
             Assert.Equal("Reseni neexistuje", Text("lblReseni"));
             Assert.Empty(Pole<List<Point>>("answers"));
+            // The bomb is reached after a detour to the food and back.
+            Nacti(Uroven(4, 1, 3, 1, 2, 1, 1, "V,B,V,J3"));
+            Klikni("butSolve");
+            Assert.Equal("Reseni neexistuje", Text("lblReseni"));
+            Pole<RadioButton>("radioNej").Checked = true;
+            Klikni("butSolve");
+            Assert.Equal("Reseni neexistuje", Text("lblReseni"));
         }
     }
 }
