@@ -11,11 +11,7 @@ namespace SoutezVProgramovani
 {
     public partial class Form1 : Form
     {
-        /// <summary>
-        /// These fields hide the form's own Width and Height, so inside this class they mean the
-        /// level size from the JSON, not the window size.
-        /// </summary>
-        int Width, Height;
+        int Sirka, Vyska;
         Point Start;
         int Energie;
         Point Cil;
@@ -145,13 +141,13 @@ namespace SoutezVProgramovani
         /// </summary>
         public void RestartGame()
         {
-            dynamic AA = JsonConvert.DeserializeObject(savedJson);
-            Width = (int)AA.SIRKA;
-            Height = (int)AA.VYSKA;
-            Start = new Point((int)AA.START.X - 1, (int)AA.START.Y - 1);
-            Cil = new Point((int)AA.CIL.X - 1, (int)AA.CIL.Y - 1);
-            Energie = (int)AA.START.E;
-            AddMap(AA.PLAN.ToObject<string[]>());
+            dynamic level = JsonConvert.DeserializeObject(savedJson);
+            Sirka = (int)level.SIRKA;
+            Vyska = (int)level.VYSKA;
+            Start = new Point((int)level.START.X - 1, (int)level.START.Y - 1);
+            Cil = new Point((int)level.CIL.X - 1, (int)level.CIL.Y - 1);
+            Energie = (int)level.START.E;
+            AddMap(level.PLAN.ToObject<string[]>());
             praveEnergie = Energie;
             Position = new Point(Start.X, Start.Y);
             lblNavod.Text = "Program se ovládá pomocí kláves WASD, kroužek představuje pacmana." +
