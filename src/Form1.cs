@@ -54,7 +54,7 @@ namespace SoutezVProgramovani
         }
         /// <summary>
         /// One step per key press. The grid is indexed [x, y], so W and S are bounded by dimension
-        /// 1 and A and D by dimension 0. Energy drops by one before MySwitch applies the target
+        /// 1 and A and D by dimension 0. Energy drops by one before EnterCell applies the target
         /// cell's effect.
         /// </summary>
         private void Pohni(object sender, KeyEventArgs e)
@@ -64,9 +64,9 @@ namespace SoutezVProgramovani
                 int zaloha = praveEnergie;
                 char zalohaZnak = mapa[Position.X, Position.Y - 1].Znak;
                 praveEnergie--;
-                // false means MySwitch has already restarted the game, so position and labels must
+                // false means EnterCell has already restarted the game, so position and labels must
                 // not be touched further.
-                if (!MySwitch(0, -1))
+                if (!EnterCell(0, -1))
                     return;
                 Position.Y -= 1;
                 // With the guard on, a move that leaves no energy is undone unless it lands on the
@@ -81,7 +81,7 @@ namespace SoutezVProgramovani
                 int zaloha = praveEnergie;
                 char zalohaZnak = mapa[Position.X - 1, Position.Y].Znak;
                 praveEnergie--;
-                if (!MySwitch(-1, 0))
+                if (!EnterCell(-1, 0))
                     return;
                 Position.X -= 1;
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
@@ -94,7 +94,7 @@ namespace SoutezVProgramovani
                 int zaloha = praveEnergie;
                 char zalohaZnak = mapa[Position.X, Position.Y + 1].Znak;
                 praveEnergie--;
-                if (!MySwitch(0, +1))
+                if (!EnterCell(0, +1))
                     return;
                 Position.Y += 1;
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
@@ -107,7 +107,7 @@ namespace SoutezVProgramovani
                 int zaloha = praveEnergie;
                 char zalohaZnak = mapa[Position.X + 1, Position.Y].Znak;
                 praveEnergie--;
-                if (!MySwitch(+1, 0))
+                if (!EnterCell(+1, 0))
                     return;
                 Position.X += 1;
                 if (chOchrana.Checked && praveEnergie <= 0 && !(Cil.X == Position.X && Cil.Y == Position.Y))
@@ -165,7 +165,7 @@ namespace SoutezVProgramovani
         /// stays. Hodnota -1 on a bomb or wall makes it endless: the game restarts and false is
         /// returned. Example: energy 5 and a bomb of 2 give 5 - 1 - 2 = 2.
         /// </summary>
-        public bool MySwitch(int x, int y)
+        public bool EnterCell(int x, int y)
         {
 
 
@@ -356,7 +356,7 @@ namespace SoutezVProgramovani
 
         /// <summary>
         /// Depth-first search using ted as the path stack and MyValue as the energy at its top.
-        /// Neighbours are tried left, right, up, down; the first one Count accepts becomes the new
+        /// Neighbours are tried left, right, up, down; the first one TryStep accepts becomes the new
         /// top. When none is accepted, the top is popped and its effect on MyValue undone. Each
         /// arrival at the goal whose stored energy beats the best so far copies the whole path. The
         /// search writes its state into the map cells, so it must run on a freshly built map.
@@ -392,7 +392,7 @@ namespace SoutezVProgramovani
                      
                 }  
                 if (tedLast.X - 1 >= 0)
-                    if (Count(tedLast, -1, 0, MyValue))
+                    if (TryStep(tedLast, -1, 0, MyValue))
                     {
                         // Each step costs one energy, as a player move does, and then the cell
                         // effect is applied. Food and bombs count only when this is their single
@@ -416,7 +416,7 @@ namespace SoutezVProgramovani
                         continue;
                     }
                 if (tedLast.X + 1 < mapa.GetLength(0))
-                    if (Count(tedLast, 1, 0, MyValue))
+                    if (TryStep(tedLast, 1, 0, MyValue))
                     {
                         MyValue--;
                         tedLast = ted.Last();
@@ -435,7 +435,7 @@ namespace SoutezVProgramovani
                         continue;
                     }
                 if ((tedLast.Y - 1 >= 0))
-                    if (Count(tedLast, 0, -1, MyValue))
+                    if (TryStep(tedLast, 0, -1, MyValue))
                     {
                         MyValue--;
                         tedLast = ted.Last();
@@ -454,7 +454,7 @@ namespace SoutezVProgramovani
                         continue;
                     }
                 if ((tedLast.Y + 1 < mapa.GetLength(1)))
-                    if (Count(tedLast, 0, +1, MyValue))
+                    if (TryStep(tedLast, 0, +1, MyValue))
                     {
                         MyValue--;
                         tedLast = ted.Last();
@@ -529,7 +529,7 @@ namespace SoutezVProgramovani
 
         /// <summary>
         /// Same search as TheBestEnergy, except that a branch ends as soon as it reaches the goal
-        /// and the kept path is the one with the fewest entries. Energy pruning in Count still
+        /// and the kept path is the one with the fewest entries. Energy pruning in TryStep still
         /// decides which cells are entered.
         /// </summary>
         public void FastestRoute()
@@ -583,7 +583,7 @@ namespace SoutezVProgramovani
                 else
                 {
                     if (tedLast.X - 1 >= 0)
-                        if (Count(tedLast, -1, 0, MyValue))
+                        if (TryStep(tedLast, -1, 0, MyValue))
                         {
                             MyValue--;
                             tedLast = ted.Last();
@@ -602,7 +602,7 @@ namespace SoutezVProgramovani
                             continue;
                         }
                     if (tedLast.X + 1 < mapa.GetLength(0))
-                        if (Count(tedLast, 1, 0, MyValue))
+                        if (TryStep(tedLast, 1, 0, MyValue))
                         {
                             MyValue--;
                             tedLast = ted.Last();
@@ -621,7 +621,7 @@ namespace SoutezVProgramovani
                             continue;
                         }
                     if ((tedLast.Y - 1 >= 0))
-                        if (Count(tedLast, 0, -1, MyValue))
+                        if (TryStep(tedLast, 0, -1, MyValue))
                         {
                             MyValue--;
                             tedLast = ted.Last();
@@ -640,7 +640,7 @@ namespace SoutezVProgramovani
                             continue;
                         }
                     if ((tedLast.Y + 1 < mapa.GetLength(1)))
-                        if (Count(tedLast, 0, +1, MyValue))
+                        if (TryStep(tedLast, 0, +1, MyValue))
                         {
                             MyValue--;
                             tedLast = ted.Last();
@@ -711,7 +711,7 @@ namespace SoutezVProgramovani
         /// arrival energy and Visited the new stack depth. Cell characters other than V, Z, J and B
         /// are never entered.
         /// </summary>
-        public bool Count(Point position, int x, int y, int myValue)
+        public bool TryStep(Point position, int x, int y, int myValue)
         {
             switch (mapa[position.X + x, position.Y + y].Znak)
             {

@@ -190,7 +190,7 @@ namespace SoutezVProgramovani.Tests
         }
 
         [Fact]
-        public void MySwitch_FoodOnceBombClearedWallEveryEntry()
+        public void EnterCell_FoodOnceBombClearedWallEveryEntry()
         {
             Nacti(Uroven(5, 2, 1, 1, 20, 5, 2, "V,J3,B2,Z1,Z", "V,V,V,V,V"));
             Stiskni(Keys.D, Keys.A, Keys.D);
@@ -206,7 +206,7 @@ namespace SoutezVProgramovani.Tests
         }
 
         [Fact]
-        public void MySwitch_EndlessWallOrBombRestartsAndRefreshes()
+        public void EnterCell_EndlessWallOrBombRestartsAndRefreshes()
         {
             Nacti(Uroven(5, 2, 1, 1, 20, 5, 2, "V,J3,V,V,Z", "B,V,V,V,V"));
             Stiskni(Keys.D, Keys.D, Keys.D, Keys.D);
