@@ -206,15 +206,13 @@ namespace SoutezVProgramovani
             try
             {
                 OpenFileDialog SourceFile = new OpenFileDialog();
-                string json;
                 if (SourceFile.ShowDialog() != DialogResult.OK)
                     Close();
                 using (StreamReader reader = new StreamReader(SourceFile.OpenFile()))
                 {
-                    json = reader.ReadToEnd();
+                    // Kept so that restart and solve can rebuild the level without reopening the file.
+                    savedJson = reader.ReadToEnd();
                 }
-                // Kept so that restart and solve can rebuild the level without reopening the file.
-                savedJson = json;
                 RestartGame();
             }
             catch
@@ -252,11 +250,11 @@ namespace SoutezVProgramovani
                 for (int x = 0; x < radek.Length; x++)
                 {
                     if (radek[x].Length == 1)
-                        mapa[x, y] = new Policko(Convert.ToChar(radek[x][0]), -1);
+                        mapa[x, y] = new Policko(radek[x][0], -1);
                     else
                     {
                         
-                        mapa[x, y] = new Policko(Convert.ToChar(radek[x][0]), Convert.ToInt32(radek[x][1].ToString()));
+                        mapa[x, y] = new Policko(radek[x][0], Convert.ToInt32(radek[x][1].ToString()));
                     }
                 }
             }
