@@ -747,9 +747,9 @@ namespace SoutezVProgramovani
                     // than twice on the current path.
                     if (ted.Where(r => r.X == position.X && r.Y == position.Y).Count() > 2)
                         return false;
-                    // Food already taken on this path, or already on it twice, gives no energy, so
-                    // the cell is judged like an empty one.
-                    if ((mapa[position.X + x, position.Y + y].Taken) || ted.Where(r => r.X == position.X + x && r.Y == position.Y + y).Count() == 2)
+                    // Food already taken on this path gives no energy, so the cell is judged like an
+                    // empty one.
+                    if (mapa[position.X + x, position.Y + y].Taken)
                     {
                         if (mapa[position.X + x, position.Y + y].NumberOfFood + 1 < myValue && myValue - 1 >= 0)
                         {
@@ -782,9 +782,9 @@ namespace SoutezVProgramovani
                     return false;
                 case 'B':
 
-                    // A bomb already taken on this path, or already on it twice, costs nothing
-                    // more, so only the plain step is checked. An endless bomb is never entered.
-                    if (mapa[position.X + x, position.Y + y].Taken || ted.Where(r => r.X == position.X + x && r.Y == position.Y + y).Count() == 2)
+                    // A bomb already taken on this path costs nothing more, so only the plain step
+                    // is checked. An endless bomb is never entered.
+                    if (mapa[position.X + x, position.Y + y].Taken)
                     {
                         if (mapa[position.X + x, position.Y + y].NumberOfFood + 1 < myValue)
                         {
